@@ -33,9 +33,9 @@ public class MenuPause : MonoBehaviour {
 			{
 				isPaused = false;
 			}
-			// The Quitter button has no action.
 			if(GUI.Button(new Rect(Screen.width/2-40, Screen.height/2+40, 80, 40), "Quitter"))
 			{
+				Application.Quit();
 			}
 		}
 	}
