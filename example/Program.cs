@@ -153,7 +153,7 @@ public static class Program
 		var lifetime = obstacle.AddComponent<GameLogic_Script_ObstacleLifetime>();
 		lifetime.MinLifetime = 2;
 		lifetime.MaxLifetime = 4;
-		lifetime.FadingTime = 1;
+		lifetime.FadingTime = 1.5f;
 		var obstacleSpawner = new GameObject("ObstacleSpawner").AddComponent<ObstacleSpawner>();
 		obstacleSpawner.arena = arena;
 		grid.ObstacleSpawnerPrefab = Prefab(Spawner(obstacleSpawner, 2, 4, obstacle));

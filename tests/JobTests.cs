@@ -120,14 +120,16 @@ public class JobTests
 	public void EnemiesClingDrainAndAreShakenOff()
 	{
 		Play.Quiet();
-		GameObject enemy = Play.Spawn("EnemySpawner(Clone)", new Vector3(0.8f, 0, 0));
-		Play.Frames(1);
-		Assert.Equal("Hamster", enemy.transform.parent.tag);
+		GameObject enemy = Play.Spawn("EnemySpawner(Clone)", new Vector3(3, 0, 0));
+		Transform hamster = Play.Find("Hamster").transform;
+		Play.Frames(48);
+		Assert.Equal(hamster, enemy.transform.parent);
 		Assert.True(enemy.rigidbody.isKinematic);
+		float offset = enemy.transform.position.x - hamster.position.x;
 		Play.Player.rigidbody.velocity = new Vector3(5, 0, 0);
-		Play.Frames(55);
+		Play.Frames(40);
 		Assert.Equal(99, Play.Controller.HamsterStats.Energy);
-		Assert.Equal(Play.Find("Hamster").transform.position.x + 0.8f, enemy.transform.position.x, 1);
+		Assert.Equal(offset, enemy.transform.position.x - hamster.position.x, 4);
 		Play.Player.rigidbody.velocity = new Vector3(11, 0, 0);
 		Play.Frames(1);
 		Assert.True(enemy.transform.parent == null);
@@ -142,6 +144,9 @@ public class JobTests
 		Play.Press(KeyCode.Escape);
 		Assert.Equal(0, Time.timeScale);
 		Assert.Equal(new[] { "Continuer", "Quitter" }, Engine.Buttons);
+		Play.Press(KeyCode.Escape);
+		Assert.Equal(1, Time.timeScale);
+		Play.Press(KeyCode.Escape);
 		Engine.Click("Continuer");
 		Play.Frames(1);
 		Assert.Equal(1, Time.timeScale);
@@ -206,19 +211,20 @@ public class JobTests
 		GameObject obstacle = Play.Find("Obstacle(Clone)");
 		Vector3 p = obstacle.transform.position;
 		Assert.True(Mathf.Abs(p.x) <= 10 && Mathf.Abs(p.z) <= 10 && p.y == 50);
+		Assert.NotEqual(new Vector3(), obstacle.transform.rotation.eulerAngles);
 		int frames = 0;
 		while (obstacle.renderer.material.color.a == 1 && frames++ < 250)
 		{
 			Play.Frames(1);
 		}
 		float alpha = 1;
-		for (frames = 0; obstacle != null; ++frames)
+		for (frames = 0; obstacle != null && frames < 100; ++frames)
 		{
 			Assert.True(obstacle.renderer.material.color.a < alpha);
 			alpha = obstacle.renderer.material.color.a;
 			Play.Frames(1);
 		}
-		Assert.InRange(frames, 49, 51);
+		Assert.InRange(frames, 74, 76);
 	}
 
 	[Fact]
@@ -235,6 +241,7 @@ public class JobTests
 	{
 		Play.Quiet();
 		Transform model = Play.Find("Model").transform;
+		model.parent = null;
 		Engine.SetAxis("Horizontal", 1);
 		Play.Frames(5);
 		Assert.Equal(180, model.rotation.eulerAngles.y, 3);
@@ -243,6 +250,10 @@ public class JobTests
 		Play.Player.rigidbody.velocity = new Vector3();
 		Play.Frames(5);
 		Assert.Equal(90, model.rotation.eulerAngles.y, 3);
+		Engine.SetAxis("Vertical", 0);
+		Play.Player.rigidbody.velocity = new Vector3();
+		Play.Frames(1);
 		Assert.Equal(Play.Player.transform.position, model.position);
+		Assert.Equal(90, model.rotation.eulerAngles.y, 3);
 	}
 }
