@@ -2,6 +2,7 @@
 // hierarchy, with only the members the game's scripts call.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -122,12 +123,9 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName, object value = null)
 		{
-			foreach (Component c in m_Components.ToArray())
+			foreach (MonoBehaviour b in m_Components.OfType<MonoBehaviour>().ToArray())
 			{
-				if (c is MonoBehaviour)
-				{
-					Engine.Send((MonoBehaviour)c, methodName, value);
-				}
+				Engine.Send(b, methodName, value);
 			}
 		}
 

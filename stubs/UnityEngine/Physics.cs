@@ -93,18 +93,14 @@ namespace UnityEngine
 		// OnTriggerEnter (the trigger's object) or OnCollisionEnter (both).
 		internal static void Step()
 		{
-			foreach (GameObject o in Engine.Scene.ToArray())
+			foreach (Rigidbody r in Engine.Scene.ConvertAll(o => o.rigidbody).FindAll(r => r != null))
 			{
-				Rigidbody r = o.rigidbody;
-				if (r != null && !r.isKinematic)
+				if (!r.isKinematic)
 				{
 					r.velocity += r.m_Force * (0.02f / r.mass);
-					o.transform.position += r.velocity * 0.02f;
+					r.transform.position += r.velocity * 0.02f;
 				}
-				if (r != null)
-				{
-					r.m_Force = new Vector3();
-				}
+				r.m_Force = new Vector3();
 			}
 			var touching = new HashSet<(Collider, Collider)>();
 			List<Collider> colliders = Colliders();
@@ -122,8 +118,14 @@ namespace UnityEngine
 					{
 						if (a.isTrigger || b.isTrigger)
 						{
-							if (a.isTrigger) a.gameObject.SendMessage("OnTriggerEnter", b);
-							if (b.isTrigger) b.gameObject.SendMessage("OnTriggerEnter", a);
+							if (a.isTrigger)
+							{
+								a.gameObject.SendMessage("OnTriggerEnter", b);
+							}
+							if (b.isTrigger)
+							{
+								b.gameObject.SendMessage("OnTriggerEnter", a);
+							}
 						}
 						else
 						{
