@@ -20,9 +20,9 @@ static class Play
 		Engine.SetAxis("Vertical", 0);
 		Engine.SetKey(KeyCode.LeftShift, false);
 		Engine.SetKey(KeyCode.Escape, false);
-		Time.timeScale = 1;
 		Application.LoadLevel(level);
 		Engine.Step();
+		Time.timeScale = 1;
 		Random.seed = 1;
 	}
 
