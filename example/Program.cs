@@ -104,9 +104,9 @@ public static class Program
 		var arena = Thing("Arena", "Untagged", new Vector3(20, 0, 20), false);
 		arena.AddComponent<Renderer>().size = new Vector3(20, 0, 20);
 		var grid = arena.AddComponent<GridScript>();
-		grid.NumberGridDivision = 10;
+		grid.NumberGridDivision = 20;
 		grid.NumberObjectiveSpawners = 1;
-		grid.NumberObjectiveUnlockers = 6;
+		grid.NumberObjectiveUnlockers = 11;
 		grid.NumberFoodSpawners = 2;
 		grid.NumberEnemySpawners = 1;
 		grid.NumberFirstTable = 1;

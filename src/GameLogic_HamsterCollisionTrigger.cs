@@ -17,7 +17,7 @@ public class GameLogic_HamsterCollisionTrigger : MonoBehaviour {
 		// Above a speed of 10, enemies clinging to the ball are shaken off.
 		if(transform.parent.gameObject.rigidbody.velocity.magnitude > 10.0f)
 		{
-			for(int childIdx = 0; childIdx < transform.childCount; ++childIdx)
+			for(int childIdx = transform.childCount - 1; childIdx >= 0; --childIdx)
 			{
 				GameObject other = transform.GetChild(childIdx).gameObject;
 

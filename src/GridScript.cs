@@ -310,13 +310,13 @@ public class GridScript : MonoBehaviour {
 					break;
 				
 				case MapObjects.OBJECTIVE_SPAWNER :
-					// Both objective types use the unlocker count; a zero count here throws a
-					// divide-by-zero.
-					r = NumberGridDivision/NumberObjectiveUnlockers;
+					// Both objective types use the unlocker count; with no unlockers they keep no
+					// spacing.
+					r = NumberObjectiveUnlockers > 0 ? NumberGridDivision/NumberObjectiveUnlockers : 0;
 					break;
 					
 				case MapObjects.OBJECTIVE_UNLOCKER :
-					r = NumberGridDivision/NumberObjectiveUnlockers;
+					r = NumberObjectiveUnlockers > 0 ? NumberGridDivision/NumberObjectiveUnlockers : 0;
 					break;
 				}
 
@@ -567,23 +567,22 @@ public class GridScript : MonoBehaviour {
 					{
 						if(y - j >= 0)
 						{
-							// Bit index is the offset j, not the type c.
-							Objects[x-i,y-j].Restrictions |= BitfieldValue((MapObjects)j);
+							Objects[x-i,y-j].Restrictions |= BitfieldValue((MapObjects)c);
 						}
 						if(y + j < NumberGridDivision)
 						{
-							Objects[x-i, y+j].Restrictions |= BitfieldValue((MapObjects)j);
+							Objects[x-i, y+j].Restrictions |= BitfieldValue((MapObjects)c);
 						}
 					}
-					else if(x + i < NumberGridDivision)
+					if(x + i < NumberGridDivision)
 					{
 						if(y - j >= 0)
 						{
-							Objects[x+i,y-j].Restrictions |= BitfieldValue((MapObjects)j);
+							Objects[x+i,y-j].Restrictions |= BitfieldValue((MapObjects)c);
 						}
 						if(y + j < NumberGridDivision)
 						{
-							Objects[x+i, y+j].Restrictions |= BitfieldValue((MapObjects)j);
+							Objects[x+i, y+j].Restrictions |= BitfieldValue((MapObjects)c);
 						}
 					}
 				}

@@ -49,16 +49,29 @@ public class JobTests
 		Play.Frames(1);
 		var walls = Engine.Scene.FindAll(o => o.name == "Wall(Clone)").Select(o => (o.transform.position.x, o.transform.position.z));
 		Assert.Equal(new[] { (-10f, 0f), (0f, 10f), (10f, 0f), (0f, -10f) }, walls);
-		var heights = new[] { ("ObjectiveSpawner", 1, 1f), ("ObjectiveUnlocker", 6, 1f), ("FoodSpawner", 2, 1f), ("EnemySpawner", 1, 1f), ("Table1", 1, 0.5f), ("Table2", 1, 0.5f), ("ObstacleSpawner", 1, 50f), ("Armoire", 1, 1.5f), ("Player", 1, 0.5f) };
+		// Name, count, height, and the spacing that the item's type keeps from every other type.
+		var heights = new[] { ("ObjectiveSpawner", 1, 1f, 3), ("ObjectiveUnlocker", 11, 1f, 3), ("FoodSpawner", 2, 1f, 0), ("EnemySpawner", 1, 1f, 0), ("Table1", 1, 0.5f, 3), ("Table2", 1, 0.5f, 3), ("ObstacleSpawner", 1, 50f, 0), ("Armoire", 1, 1.5f, 3), ("Player", 1, 0.5f, 0) };
 		var cells = heights.SelectMany(h =>
 		{
 			var items = Engine.Scene.FindAll(o => o.name == h.Item1 + "(Clone)");
 			Assert.Equal(h.Item2, items.Count);
 			Assert.All(items, o => Assert.Equal(h.Item3, o.transform.position.y));
-			return items.Select(o => ((o.transform.position.x + 10) / 2, (o.transform.position.z + 10) / 2));
+			return items.Select(o => (x: o.transform.position.x + 10, z: o.transform.position.z + 10, r: h.Item4));
 		}).ToList();
-		Assert.Equal(cells.Count, cells.Distinct().Count());
-		Assert.All(cells, c => Assert.True(c.Item1 >= 1 && c.Item1 <= 8 && c.Item2 >= 1 && c.Item2 <= 8 && c.Item1 % 1 == 0 && c.Item2 % 1 == 0));
+		Assert.All(cells, c => Assert.True(c.x >= 1 && c.x <= 18 && c.z >= 1 && c.z <= 18 && c.x % 1 == 0 && c.z % 1 == 0));
+		for (int k = 0; k < cells.Count; ++k)
+		{
+			for (int l = k + 1; l < cells.Count; ++l)
+			{
+				Assert.True(Mathf.Max(Mathf.Abs(cells[k].x - cells[l].x), Mathf.Abs(cells[k].z - cells[l].z)) >= Mathf.Max(1, Mathf.Max(cells[k].r, cells[l].r)));
+			}
+		}
+
+		// With no unlockers the objective spawner keeps no spacing.
+		Play.Load("FirstScene");
+		Play.Grid.NumberObjectiveUnlockers = 0;
+		Play.Frames(1);
+		Assert.Equal(1, Play.Count("Player(Clone)"));
 	}
 
 	[Fact]
