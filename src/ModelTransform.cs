@@ -25,8 +25,7 @@ public class ModelTransform : MonoBehaviour
 		// Below the threshold on both axes the last heading is kept, avoiding jitter when nearly
 		// still.
 		if (Mathf.Abs (x) > rotationThreshold || Mathf.Abs (z) > rotationThreshold) {
-			// 57.29578 converts radians to degrees.
-			var rotationY = 57.29578f * Mathf.Atan2 (z, x);
+			var rotationY = Mathf.Rad2Deg * Mathf.Atan2 (z, x);
 		
 			Quaternion rot = new Quaternion ();
 			rot.eulerAngles = new Vector3 (0, rotationY, 0) + offsetRot;
