@@ -153,7 +153,7 @@ public class GridScript : MonoBehaviour {
 						}
 					}
 				}
-				else if((int)Object.Object == (int)MapObjects.EMPTY)
+				else if(Object.Object == MapObjects.EMPTY)
 				{
 
 					if(m_I == -1 || m_J == -1)
