@@ -357,14 +357,14 @@ public class GridScript : MonoBehaviour {
 			Objects[i, NumberGridDivision -1].Object = MapObjects.WALL;
 		}
 
-		int i1, j;
+		int cellI, cellJ;
 
 		// Insertion order sets priority: objectives and spawners claim space before furniture, and
 		// the player goes last.
 		for (int k = 0; k < NumberObjectiveSpawners; ++k) {
-			if (m_Zones.Insert(MapObjects.OBJECTIVE_SPAWNER, out i1, out j))
+			if (m_Zones.Insert(MapObjects.OBJECTIVE_SPAWNER, out cellI, out cellJ))
 			{
-				GenerateRestrictions(i1, j, MapObjects.OBJECTIVE_SPAWNER);
+				GenerateRestrictions(cellI, cellJ, MapObjects.OBJECTIVE_SPAWNER);
 			}
 			else
 			{
@@ -373,9 +373,9 @@ public class GridScript : MonoBehaviour {
 		}
 		
 		for (int k = 0; k < NumberObjectiveUnlockers; ++k) {
-			if (m_Zones.Insert(MapObjects.OBJECTIVE_UNLOCKER, out i1, out j))
+			if (m_Zones.Insert(MapObjects.OBJECTIVE_UNLOCKER, out cellI, out cellJ))
 			{
-				GenerateRestrictions(i1, j, MapObjects.OBJECTIVE_UNLOCKER);
+				GenerateRestrictions(cellI, cellJ, MapObjects.OBJECTIVE_UNLOCKER);
 			}
 			else
 			{
@@ -384,9 +384,9 @@ public class GridScript : MonoBehaviour {
 		}
 		
 		for (int k = 0; k < NumberFoodSpawners; ++k) {
-			if (m_Zones.Insert(MapObjects.FOOD_SPAWNER, out i1, out j))
+			if (m_Zones.Insert(MapObjects.FOOD_SPAWNER, out cellI, out cellJ))
 			{
-				GenerateRestrictions(i1, j, MapObjects.FOOD_SPAWNER);
+				GenerateRestrictions(cellI, cellJ, MapObjects.FOOD_SPAWNER);
 			}
 			else
 			{
@@ -397,9 +397,9 @@ public class GridScript : MonoBehaviour {
 		//Insert Spawners Enemy
 		for(int k = 0; k < NumberEnemySpawners; ++k)
 		{
-			if(m_Zones.Insert(MapObjects.ENEMY_SPAWNER, out i1, out j))
+			if(m_Zones.Insert(MapObjects.ENEMY_SPAWNER, out cellI, out cellJ))
 			{
-				GenerateRestrictions(i1, j, MapObjects.ENEMY_SPAWNER);
+				GenerateRestrictions(cellI, cellJ, MapObjects.ENEMY_SPAWNER);
 			}
 			else
 			{
@@ -409,9 +409,9 @@ public class GridScript : MonoBehaviour {
 
 		for(int k = 0; k < NumberFirstTable; ++k)
 		{
-			if(m_Zones.Insert(MapObjects.TABLE1, out i1, out j))
+			if(m_Zones.Insert(MapObjects.TABLE1, out cellI, out cellJ))
 			{
-				GenerateRestrictions(i1, j, MapObjects.TABLE1);
+				GenerateRestrictions(cellI, cellJ, MapObjects.TABLE1);
 			}
 			else
 			{
@@ -421,9 +421,9 @@ public class GridScript : MonoBehaviour {
 
 		for(int k = 0; k < NumberSecondTable; ++k)
 		{
-			if(m_Zones.Insert(MapObjects.TABLE2, out i1, out j))
+			if(m_Zones.Insert(MapObjects.TABLE2, out cellI, out cellJ))
 			{
-				GenerateRestrictions(i1, j, MapObjects.TABLE2);
+				GenerateRestrictions(cellI, cellJ, MapObjects.TABLE2);
 			}
 			else
 			{
@@ -433,9 +433,9 @@ public class GridScript : MonoBehaviour {
 
 		for(int k = 0; k < NumberObstacleSpawner; ++k)
 		{
-			if(m_Zones.Insert(MapObjects.OBSTACLE_SPAWNER, out i1, out j))
+			if(m_Zones.Insert(MapObjects.OBSTACLE_SPAWNER, out cellI, out cellJ))
 			{
-				GenerateRestrictions(i1, j, MapObjects.OBSTACLE_SPAWNER);
+				GenerateRestrictions(cellI, cellJ, MapObjects.OBSTACLE_SPAWNER);
 			}
 			else
 			{
@@ -445,9 +445,9 @@ public class GridScript : MonoBehaviour {
 
 		for(int k = 0; k < NumberArmoire; ++k)
 		{
-			if(m_Zones.Insert(MapObjects.ARMOIRE, out i1, out j))
+			if(m_Zones.Insert(MapObjects.ARMOIRE, out cellI, out cellJ))
 			{
-				GenerateRestrictions(i1, j, MapObjects.ARMOIRE);
+				GenerateRestrictions(cellI, cellJ, MapObjects.ARMOIRE);
 			}
 			else
 			{
@@ -455,9 +455,9 @@ public class GridScript : MonoBehaviour {
 			}
 		}
 
-		if(m_Zones.Insert(MapObjects.PLAYER, out i1, out j))
+		if(m_Zones.Insert(MapObjects.PLAYER, out cellI, out cellJ))
 		{
-			GenerateRestrictions(i1, j, MapObjects.PLAYER);
+			GenerateRestrictions(cellI, cellJ, MapObjects.PLAYER);
 		}
 		else
 		{
