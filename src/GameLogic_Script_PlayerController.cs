@@ -78,10 +78,10 @@ public class GameLogic_Script_PlayerController : MonoBehaviour {
 		if(collider.CompareTag("Enemy")) {
 
 			//Calcul de l'impact pour le joueur
-			float massPlayer = (rigidbody.mass * rigidbody.velocity).magnitude;
+			float momentumPlayer = (rigidbody.mass * rigidbody.velocity).magnitude;
 			// The enemy must carry a rigidbody or this line fails.
-			float massEnemy = (collider.rigidbody.mass * collider.rigidbody.velocity).magnitude;
-			float power = massPlayer + massEnemy;
+			float momentumEnemy = (collider.rigidbody.mass * collider.rigidbody.velocity).magnitude;
+			float power = momentumPlayer + momentumEnemy;
 
 			//On dit a l'ennemi de check s'il peut mordre, d'apres le power envoye en param
 			collider.gameObject.SendMessage("TryKillEnemy", power);
