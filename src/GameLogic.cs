@@ -3,7 +3,7 @@ using UnityEngine;
 public class GameLogic : MonoBehaviour {
 
 	/// <summary>
-	/// Never assigned in the code shown.
+	/// Never assigned.
 	/// </summary>
 	private static GameLogic m_Instance;
 
